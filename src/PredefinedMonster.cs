@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public class PredefinedMonster {
+	public String typeId;
+	public int level;
+	public float exp;
+	public float hunger;
+	public int useCount;
+	public string artifactId;
+}
