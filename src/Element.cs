@@ -1,0 +1,7 @@
+public enum Element
+{
+	Fire,
+	Air,
+	Earth,
+	Water
+}

@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Game time: the time cached on first use, moved on by the engine's unscaled clock since then, so
+/// changing the device clock or pausing the game does not move it.
+/// </summary>
+public static class ServerTimeCache
+{
+	private static bool isCached;
+	private static DateTime cachedTime;
+	private static float cachedRealtime;
+
+	public static DateTime UtcNow
+	{
+		get {
+			if (!isCached)
+			{
+				cachedTime = DateTime.UtcNow;
+				cachedRealtime = Time.realtimeSinceStartup;
+				isCached = true;
+			}
+			return cachedTime.AddSeconds(Time.realtimeSinceStartup - cachedRealtime);
+		}
+	}
+}

@@ -1,0 +1,437 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class ScreenTests
+{
+    const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+
+    static void Fresh(int progress)
+    {
+        EngineHost.Reset();
+        PlayerPrefs.DeleteAll();
+        MonsterManager.Instance.MonsterManagerRefresh();
+        TutorialManager.TutorialProgress = progress;
+        UserData.Instance.Food = 100;
+    }
+
+    static T Get<T>(object o, string field) { return (T)o.GetType().GetField(field, All).GetValue(o); }
+
+    static GameObject Obj(string name, Transform parent, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(active);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    // Fills the empty scene fields as a scene would: overlays and the game's own components start
+    // inactive, engine components active.
+    static void Fill(Component c)
+    {
+        foreach (FieldInfo f in c.GetType().GetFields(All))
+        {
+            Type t = f.FieldType;
+            if (f.GetValue(c) != null || (f.IsPrivate && !f.IsDefined(typeof(SerializeField)))
+                || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) continue;
+            GameObject go = Obj(f.Name, c.transform, t != typeof(GameObject) && t.Namespace != null);
+            if (t == typeof(GameObject)) f.SetValue(c, go);
+            else if (typeof(Transform).IsAssignableFrom(t)) f.SetValue(c, go.transform);
+            else
+            {
+                Component comp = go.AddComponent(t);
+                f.SetValue(c, comp);
+                if (t.Namespace == null) Fill(comp);
+            }
+        }
+    }
+
+    static string Shown(Component c)
+    {
+        return string.Join(",", c.GetType().GetFields(All).Where(f => f.FieldType == typeof(GameObject))
+            .Where(f => ((GameObject)f.GetValue(c)).activeSelf).Select(f => f.Name));
+    }
+
+    static PointerEventData Ptr(float x, float y)
+    {
+        return new PointerEventData(EventSystem.current) { position = new Vector2(x, y) };
+    }
+
+    static void Drag(Component c, Vector2 from, Vector2 to)
+    {
+        ((IBeginDragHandler)c).OnBeginDrag(Ptr(from.x, from.y));
+        ((IDragHandler)c).OnDrag(Ptr(to.x, to.y));
+        ((IEndDragHandler)c).OnEndDrag(Ptr(to.x, to.y));
+    }
+
+    static void Step() { EngineHost.Step(EngineHost.FrameTime); }
+
+    static void At(TutorialState state) { Assert.Equal((int)state, TutorialManager.TutorialProgress); }
+
+    static T Scene<T>(string name) where T : MonoBehaviour
+    {
+        GameObject root = Obj(name, Obj("Canvas", null).transform, false);
+        T comp = root.AddComponent<T>();
+        Fill(comp);
+        return comp;
+    }
+
+    static TutorialMainScene BuildMain()
+    {
+        Transform canvas = Obj("Canvas", null).transform;
+        GameObject root = Obj("Main", canvas, false);
+        ActiveMonPanel panel = Obj("Panel", root.transform).AddComponent<ActiveMonPanel>();
+        panel.monContainer = Obj("Mon", panel.transform).transform;
+        EvolveDialog dialog = Obj("EvolveDialog", root.transform, false).AddComponent<EvolveDialog>();
+        dialog.elementGroup = Obj("Elements", dialog.transform).transform;
+        ToggleGroup group = dialog.elementGroup.gameObject.AddComponent<ToggleGroup>();
+        foreach (Element e in new[] { Element.Fire, Element.Air, Element.Earth, Element.Water })
+            Obj(e.ToString(), dialog.elementGroup).AddComponent<EvolveDialogSelectAnim>().GetComponent<Toggle>().group = group;
+        dialog.btnConfirm = Obj("Confirm", dialog.transform).AddComponent<Button>();
+        panel.evolveDialog = dialog;
+        MainMonScene main = root.AddComponent<MainMonScene>();
+        main.activeMonPanel = panel;
+        main.playerProfile = Obj("Profile", root.transform, false).AddComponent<PlayerProfile>();
+        Fill(main.playerProfile);
+        TutorialMainScene tms = root.AddComponent<TutorialMainScene>();
+        tms.activeMonPanel = panel;
+        tms.goEvolveDialog = dialog.gameObject;
+        tms.goEvolveElementGroup = dialog.elementGroup.gameObject;
+        Fill(tms);
+        Fill(Obj("MessageDialog", canvas, false).AddComponent<MessageDialog>());
+        root.SetActive(true);
+        Step();
+        return tms;
+    }
+
+    static MonsterInventoryManager BuildInventory(bool tutorial)
+    {
+        Transform canvas = Obj("Canvas", null).transform;
+        string[] slots = { "FirstMember", "SecondMember", "ThirdMember" };
+        for (int i = 0; i < slots.Length; i++)
+        {
+            RectTransform slot = Obj(slots[i], canvas).GetComponent<RectTransform>();
+            slot.anchoredPosition = new Vector2(100 + 200 * i, 100);
+            slot.sizeDelta = new Vector2(100, 100);
+        }
+        GameObject root = Obj("Inventory", canvas, false);
+        MonsterInventoryManager mgr = root.AddComponent<MonsterInventoryManager>();
+        mgr.containerParent = Obj("List", root.transform).transform;
+        GameObject entry = Obj("Entry", mgr.containerParent);
+        entry.AddComponent<Button>();
+        mgr.containerTemplate = entry.AddComponent<MonsterContainer>();
+        Fill(mgr.containerTemplate);
+        Get<RectTransform>(mgr.containerTemplate, "myMonsterContainer").gameObject.AddComponent<CanvasGroup>();
+        Fill(mgr);
+        if (tutorial)
+        {
+            TutorialMonsterInventory t = root.AddComponent<TutorialMonsterInventory>();
+            t.tutorialItem = Resources.LoadAll<ItemType>("Data/ItemData")[0];
+            Fill(t);
+        }
+        root.SetActive(true);
+        Step();
+        return mgr;
+    }
+
+    static MonsterContainer Entry(MonsterInventoryManager mgr, int n)
+    {
+        return mgr.GetContainerByNumber(n).GetComponent<MonsterContainer>();
+    }
+
+    [Fact]
+    public void MainTutorial_FeedAndSwipe()
+    {
+        Fresh((int)TutorialState.WELCOM);
+        TutorialMainScene tms = BuildMain();
+        ActiveMonPanel panel = tms.activeMonPanel;
+        Assert.Equal("Welcome, " + UserData.Instance.PlayerName + "!", tms.txtMessage.text);
+        Assert.Equal(1, panel.monContainer.childCount);
+        for (int i = 0; i < 3; i++) tms.ButtonClick_Next();
+        At(TutorialState.FEED_TUTORIAL1);
+
+        // Swiping is off while feeding.
+        Drag(panel, new Vector2(300, 0), new Vector2(100, 0));
+        Assert.Equal(0, panel.currentIndex);
+
+        Monster first = tms.GetComponent<MainMonScene>().GetActiveMons()[0];
+        int taps = 0;
+        while (first.Level < 2 && taps < 50)
+        {
+            panel.OnPointerClick(Ptr(0, 0));
+            taps++;
+        }
+        Assert.True(first.Level >= 2);
+        Assert.Equal(100 - taps, UserData.Instance.Food);
+        Step();
+        At(TutorialState.FEED_ANIMATION);
+        EngineHost.Run(0.7f);
+        At(TutorialState.FEED_ANIMATION);
+        EngineHost.Run(0.15f);
+        At(TutorialState.FEED_MESSAGE2);
+
+        for (int i = 0; i < 3; i++) tms.ButtonClick_Next();
+        At(TutorialState.SWIPE2);
+        Drag(panel, new Vector2(300, 0), new Vector2(100, 0));
+        Assert.Equal(1, panel.currentIndex);
+        Step();
+        At(TutorialState.WAITING_MESSAGE1);
+
+        // A drag to the right goes back; a short drag is no swipe.
+        Drag(panel, new Vector2(100, 0), new Vector2(110, 0));
+        Assert.Equal(1, panel.currentIndex);
+        Drag(panel, new Vector2(100, 0), new Vector2(300, 0));
+        Assert.Equal(0, panel.currentIndex);
+    }
+
+    [Fact]
+    public void FeedingWithoutFood_ChangesNothing()
+    {
+        Fresh(-1);
+        TutorialMainScene tms = BuildMain();
+        UserData.Instance.Food = 0;
+        Monster mon = MonsterManager.Instance.GetActiveMonsters()[0];
+        float hunger = mon.Hunger, exp = mon.Exp;
+        tms.activeMonPanel.OnPointerClick(Ptr(0, 0));
+        Assert.Equal(0, UserData.Instance.Food);
+        Assert.Equal(hunger, mon.Hunger);
+        Assert.Equal(exp, mon.Exp);
+    }
+
+    [Fact]
+    public void MainTutorial_Evolve()
+    {
+        Fresh((int)TutorialState.EVOLVE_MESSAGE6);
+        TutorialManager.favouriteElement = Element.Earth;
+        Monster mon = MonsterManager.Instance.GetActiveMonsters()[1];
+        for (int i = 0; i < 10 && !mon.CanEvolve(); i++) mon.IncreaseExp(3163);
+        string oldType = mon.TypeId;
+        TutorialMainScene tms = BuildMain();
+        Assert.Equal(1, tms.activeMonPanel.currentIndex);
+        tms.ButtonClick_Next();
+        tms.activeMonPanel.OnPointerClick(Ptr(0, 0));
+        Assert.True(tms.goEvolveDialog.activeSelf);
+        Step();
+        At(TutorialState.EVOLVE_TUTORIAL4);
+
+        EvolveDialog dialog = tms.goEvolveDialog.GetComponent<EvolveDialog>();
+        Assert.False(dialog.btnConfirm.interactable);
+        tms.ButtonClick_EvolveElement();
+        Toggle[] toggles = dialog.elementGroup.GetComponentsInChildren<Toggle>();
+        Assert.Equal(new[] { false, false, true, false }, toggles.Select(t => t.isOn).ToArray());
+        Assert.True(dialog.btnConfirm.interactable);
+
+        tms.ButtonClick_Next();
+        dialog.btnConfirm.Press();
+        Assert.False(tms.goEvolveDialog.activeSelf);
+        Assert.Equal(Element.Earth, mon.ElementType);
+        Assert.Contains(mon.TypeId, MonsterFactory.GetEvolveMonsterList(oldType).Select(t => t.typeId));
+        MonsterManager.Instance.MonsterManagerRefresh();
+        Assert.Equal(mon.TypeId, MonsterManager.Instance.GetActiveMonsters()[1].TypeId);
+    }
+
+    [Fact]
+    public void Profile_ShowsPlayerAndEdits()
+    {
+        Fresh(-1);
+        UserData u = UserData.Instance;
+        u.PlayerName = "Ann"; u.Level = 3; u.Exp = 50; u.MaxExp = 200; u.TapCount = 7;
+        u.PlayerGender = Gender.Female; u.Diamond = 25;
+        TutorialMainScene tms = BuildMain();
+        MainMonScene main = tms.GetComponent<MainMonScene>();
+        PlayerProfile p = main.playerProfile;
+        main.ButtonClick_Profile();
+        EngineHost.Step(3660f);
+        p.ButtonClick_Close();
+        Assert.False(p.gameObject.activeSelf);
+        main.ButtonClick_Profile();
+
+        Monster fav = MonsterManager.Instance.GetFavouriteMonster();
+        Assert.Equal(new[] { "Ann", "3", "50", "0D 1H 1M", fav.MonsterName, fav.Level.ToString(), "3", "7" },
+            new[] { p.txtPlayerName, p.txtPlayerLevel, p.txtPlayerExp, p.txtTimePlayed, p.txtMonName, p.txtMonLevel, p.txtMonOwned, p.txtTapCount }.Select(t => t.text));
+        Assert.Equal(0.25f, p.imgPlayerExpBar.fillAmount);
+        Assert.Equal(1, p.trnMonContainer.childCount);
+        Assert.True(p.goFemale.activeSelf && !p.goMale.activeSelf);
+
+        p.ButtonClick_Edit();
+        Assert.True(p.goEdit.gameObject.activeSelf);
+        Get<InputField>(p.goEdit, "nameInputfield").text = "Bobby";
+        Get<Button>(p.goEdit, "confirmationBtn").Press();
+        MessageDialog md = UnityEngine.Object.FindObjectOfType<MessageDialog>(true);
+        Get<Button>(md, "btnYes").Press();
+        Get<Button>(md, "btnOk").Press();
+        Assert.Equal("Bobby", p.txtPlayerName.text);
+        Assert.Equal(15, u.Diamond);
+        Assert.False(p.goEdit.gameObject.activeSelf);
+
+        p.ButtonClick_Edit();
+        Get<Button>(p.goEdit, "closeBtn").Press();
+        Assert.False(p.goEdit.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Inventory_DragToPartyAndShowInfo()
+    {
+        Fresh(-1);
+        MonsterManager.Instance.AddMonster(MonsterManager.Instance.GetActiveMonsters()[0].TypeId);
+        MonsterInventoryManager mgr = BuildInventory(false);
+        Func<int, bool> masked = n => Get<GameObject>(Entry(mgr, n), "masking").activeSelf;
+        Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(0, 4).Select(masked).ToArray());
+
+        Monster[] party = MonsterManager.Instance.GetActiveMonsters();
+        Monster second = party[1];
+        Drag(Entry(mgr, 3), new Vector2(0, -300), new Vector2(900, 900));
+        Assert.Same(second, party[1]);
+        Assert.False(masked(3));
+
+        Drag(Entry(mgr, 3), new Vector2(0, -300), new Vector2(310, 110));
+        Assert.Same(Entry(mgr, 3).GetMonsterType(), party[1]);
+        Assert.True(masked(3));
+        Assert.False(masked(1));
+
+        Assert.False(mgr.GetIsShowInfo());
+        mgr.GetContainerByNumber(2).GetComponent<Button>().Press();
+        Assert.True(mgr.GetIsShowInfo() && mgr.goInfo.activeSelf);
+        mgr.ButtonClick_CloseInfo();
+        Assert.False(mgr.GetIsShowInfo());
+    }
+
+    [Fact]
+    public void InventoryTutorial_PartyAndEquip()
+    {
+        Fresh((int)TutorialState.PartyMessage1);
+        MonsterInventoryManager mgr = BuildInventory(true);
+        TutorialMonsterInventory t = mgr.GetComponent<TutorialMonsterInventory>();
+        t.ButtonClick_Next();
+        t.ButtonClick_Next();
+        Assert.False(mgr.GetContainerByNumber(1).GetComponent<Button>().interactable);
+        Drag(Entry(mgr, 1), new Vector2(0, -300), new Vector2(100, 100));
+        Step();
+        At(TutorialState.PartyMessage3);
+
+        t.ButtonClick_Next();
+        Assert.Null(ItemManager.GetItem(t.tutorialItem));
+        t.ButtonClick_Next();
+        TutorialManager.TutorialProgress--;
+        t.ButtonClick_Next();
+        Assert.Equal(1, ItemManager.GetItem(t.tutorialItem).count);
+        Step();
+        At(TutorialState.EquipTutorial1);
+
+        mgr.GetContainerByNumber(1).GetComponent<Button>().Press();
+        Step();
+        At(TutorialState.WaitEquip);
+        EngineHost.Run(0.55f);
+        At(TutorialState.EquipMessage2);
+    }
+
+    [Fact]
+    public void WorldMapTutorial_EachStepShowsItsOwnOverlay()
+    {
+        Fresh((int)TutorialState.WorldMapMessage1);
+        TutorialWorldMap w = Scene<TutorialWorldMap>("WorldMap");
+        w.gameObject.SetActive(true);
+        Step();
+        string msg = "goMessage,goBlackScreen,goScreenBlocker";
+        string[] expected = { msg + ",goStaminaMessage", msg, "goChooseStageTutorial1", msg, msg + ",goElementChart", msg, "goChooseStageTutorial2" };
+        foreach (string e in expected)
+        {
+            Assert.Equal(e, Shown(w));
+            w.ButtonClick_Next();
+        }
+        At(TutorialState.ATTACK_TUTORIAL);
+        Assert.Equal("goChooseStageTutorial2", Shown(w));
+    }
+
+    [Fact]
+    public void GachaponTutorial_WaitsForResult()
+    {
+        Fresh((int)TutorialState.GACHAPON3);
+        TutorialGachapon g = Scene<TutorialGachapon>("Gachapon");
+        g.gameObject.SetActive(true);
+        Step();
+        Assert.Equal("goScreenBlockerAlpha", Shown(g));
+        EngineHost.Run(0.75f);
+        At(TutorialState.GACHAPON3);
+        EngineHost.Run(0.15f);
+        At(TutorialState.GACHAPON4);
+        Assert.Equal("goMessage,goScreenBlocker", Shown(g));
+    }
+
+    [Fact]
+    public void SmallScreenScripts()
+    {
+        Fresh(-1);
+        GameObject canvas = Obj("Canvas", null);
+        canvas.AddComponent<Canvas>();
+        canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1024, 768);
+        MatchScreenSize match = Obj("Match", canvas.transform).AddComponent<MatchScreenSize>();
+        PositionAdjuster a43 = Obj("A43", canvas.transform).AddComponent<PositionAdjuster>();
+        PositionAdjuster a169 = Obj("A169", canvas.transform).AddComponent<PositionAdjuster>();
+        foreach (PositionAdjuster a in new[] { a43, a169 }) { a.pos_4_3 = 100; a.pos_16_9 = 40; }
+        a43.fixedSideLength = 768;
+        a169.orientation = Orientation.Vertical;
+        a169.fixedSideLength = 432;
+        Rotator rot = Obj("Rot", null).AddComponent<Rotator>();
+        rot.rotateAngle = 10;
+        Toggle tog = Obj("Tog", null).AddComponent<EvolveDialogSelectAnim>().GetComponent<Toggle>();
+        tog.isOn = true;
+        Step();
+        Assert.Equal(new Vector2(1024, 768), match.GetComponent<RectTransform>().sizeDelta);
+        Assert.Equal(100f, a43.GetComponent<RectTransform>().anchoredPosition.x, 3);
+        Assert.Equal(40f, a169.GetComponent<RectTransform>().anchoredPosition.y, 3);
+        Step();
+        Assert.Equal(20f, rot.transform.localEulerAngles.z, 3);
+        Assert.True(tog.GetComponent<Animator>().GetBool("IsSelected"));
+        tog.isOn = false;
+        Assert.False(tog.GetComponent<Animator>().GetBool("IsSelected"));
+
+        RectTransform chart = Obj("Chart", null, false).GetComponent<RectTransform>();
+        chart.sizeDelta = new Vector2(200, 50);
+        chart.anchoredPosition = new Vector2(30, 10);
+        chart.gameObject.AddComponent<CharacterEvolveChartContent>();
+        chart.gameObject.SetActive(true);
+        Assert.Equal(0f, chart.offsetMin.x, 3);
+        Assert.Equal(200f, chart.offsetMax.x, 3);
+
+        ButtonDisabled bd = Obj("Btn", null).AddComponent<ButtonDisabled>();
+        GameObject cover = Obj("Cover", null, false);
+        bd.GetType().GetField("goDisable", All).SetValue(bd, cover);
+        bd.SetDisabled(true);
+        Assert.True(!bd.GetComponent<Button>().enabled && cover.activeSelf);
+        bd.SetDisabled(false);
+        Assert.True(bd.GetComponent<Button>().enabled && !cover.activeSelf);
+
+        InvokeTimer timer = Obj("Timer", null).AddComponent<InvokeTimer>();
+        List<string> calls = new List<string>();
+        timer.Set(go => calls.Add("first"), 0.2f);
+        timer.Set(go => calls.Add(go.name), 0.4f);
+        EngineHost.Run(1f);
+        Assert.Equal(new[] { "Timer" }, calls);
+
+        foreach (Type type in new[] { typeof(GenericDialog), typeof(ElementChartDialog) })
+        {
+            Component d = Obj(type.Name, null).AddComponent(type);
+            MethodInfo close = type.GetMethod("ButtonClick_Close");
+            close.Invoke(d, null);
+            int closed = 0;
+            type.GetField("OnClose").SetValue(d, (Action)(() => closed++));
+            close.Invoke(d, null);
+            Assert.Equal(1, closed);
+        }
+
+        // The tap animation pulses while the game is paused.
+        GameObject tap = Obj("Tap", null);
+        tap.AddComponent<TutorialTapAnimation>();
+        Time.timeScale = 0;
+        EngineHost.Run(0.5f);
+        Assert.Equal(1.3f, tap.transform.localScale.x, 2);
+        EngineHost.Run(0.5f);
+        Assert.Equal(0.9f, tap.transform.localScale.x, 2);
+    }
+}
