@@ -59,7 +59,7 @@ public class ActiveMonPanel : MonsterDragView, IPointerClickHandler
             return;
         }
 
-        if (monster.CanEvolve())
+        if (monster.CanEvolve() && !monster.IsEvolveMax())
         {
             SoundManager.Instance.PlayMainButtonSound();
             evolveDialog.Open(monster, Show);

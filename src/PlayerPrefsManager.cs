@@ -15,6 +15,7 @@ public static class PlayerPrefsManager
 	private const string ACTIVE_MONSTERS = "ActiveMonsters";
 	private const string TUTORIAL_PROGRESS = "TutorialProgress";
 	private const string FIRST_PLAY_TIME = "FirstPlayTime";
+	private const string LAST_SAVE_TIME = "LastSaveTime";
 	private const string ITEM_LIST = "ItemList";
 	private const string USER_DATA = "UserData";
 	private const char SEPARATOR = ',';
@@ -83,7 +84,18 @@ public static class PlayerPrefsManager
 		{
 			PlayerPrefs.SetString(FIRST_PLAY_TIME, ServerTimeCache.UtcNow.ToString("O"));
 		}
-		return DateTime.ParseExact(PlayerPrefs.GetString(FIRST_PLAY_TIME), "O", CultureInfo.InvariantCulture).ToUniversalTime();
+		return GetTime(FIRST_PLAY_TIME);
+	}
+
+	// The game time of the last save; DateTime.MinValue before the first.
+	public static DateTime GetLastSaveTime()
+	{
+		return PlayerPrefs.HasKey(LAST_SAVE_TIME) ? GetTime(LAST_SAVE_TIME) : DateTime.MinValue;
+	}
+
+	private static DateTime GetTime(string key)
+	{
+		return DateTime.ParseExact(PlayerPrefs.GetString(key), "O", CultureInfo.InvariantCulture).ToUniversalTime();
 	}
 
 	// Items as "id:count" pairs.
@@ -142,13 +154,14 @@ public static class PlayerPrefsManager
 	}
 
 	/// <summary>
-	/// Writes the player's data and tutorial step, saves PlayerPrefs, then calls back. There is no
+	/// Writes the player's data, tutorial step and game time, saves PlayerPrefs, then calls back. There is no
 	/// server, so sync changes nothing: everything is kept on the device.
 	/// </summary>
 	public static void SaveModifiedData(Action callback, bool sync)
 	{
 		SetUserData(UserData.Instance);
 		SetTutorialProgress(TutorialManager.TutorialProgress);
+		PlayerPrefs.SetString(LAST_SAVE_TIME, ServerTimeCache.UtcNow.ToString("O"));
 		PlayerPrefs.Save();
 		if (callback != null)
 		{

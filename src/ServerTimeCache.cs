@@ -16,7 +16,12 @@ public static class ServerTimeCache
 		get {
 			if (!isCached)
 			{
+				// Never earlier than the last save, so saved monsters are not ahead of game time.
 				cachedTime = DateTime.UtcNow;
+				if (PlayerPrefsManager.GetLastSaveTime() > cachedTime)
+				{
+					cachedTime = PlayerPrefsManager.GetLastSaveTime();
+				}
 				cachedRealtime = Time.realtimeSinceStartup;
 				isCached = true;
 			}
