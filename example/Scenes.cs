@@ -35,7 +35,7 @@ public static class Scenes
         GameObject go = Make("MainMonScene", parent);
         MainMonScene scene = Fill(go.AddComponent<MainMonScene>());
         TutorialMainScene tutorial = go.AddComponent<TutorialMainScene>();
-        Wire(Make("Profile", parent), scene.ButtonClick_Profile);
+        Wire(Make("Profile", parent), () => scene.playerProfile.gameObject.SetActive(true));
         ActiveMonPanel panel = scene.activeMonPanel;
         EvolveDialog evolve = panel.evolveDialog;
         evolve.transform.SetParent(parent, false);

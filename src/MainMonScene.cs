@@ -21,10 +21,4 @@ public class MainMonScene : MonoBehaviour
     {
         return MonsterManager.Instance.GetActiveMonsters();
     }
-
-    public void ButtonClick_Profile()
-    {
-        SoundManager.Instance.PlayMainButtonSound();
-        playerProfile.gameObject.SetActive(true);
-    }
 }

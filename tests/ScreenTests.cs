@@ -245,11 +245,11 @@ public class ScreenTests
         TutorialMainScene tms = BuildMain();
         MainMonScene main = tms.GetComponent<MainMonScene>();
         PlayerProfile p = main.playerProfile;
-        main.ButtonClick_Profile();
+        p.gameObject.SetActive(true);
         EngineHost.Step(3660f);
         p.ButtonClick_Close();
         Assert.False(p.gameObject.activeSelf);
-        main.ButtonClick_Profile();
+        p.gameObject.SetActive(true);
 
         Monster fav = MonsterManager.Instance.GetFavouriteMonster();
         Assert.Equal(new[] { "Ann", "3", "50", "0D 1H 1M", fav.MonsterName, fav.Level.ToString(), "3", "7" },
