@@ -17,11 +17,8 @@ public static class ServerTimeCache
 			if (!isCached)
 			{
 				// Never earlier than the last save, so saved monsters are not ahead of game time.
-				cachedTime = DateTime.UtcNow;
-				if (PlayerPrefsManager.GetLastSaveTime() > cachedTime)
-				{
-					cachedTime = PlayerPrefsManager.GetLastSaveTime();
-				}
+				DateTime lastSaveTime = PlayerPrefsManager.GetLastSaveTime();
+				cachedTime = lastSaveTime > DateTime.UtcNow ? lastSaveTime : DateTime.UtcNow;
 				cachedRealtime = Time.realtimeSinceStartup;
 				isCached = true;
 			}
