@@ -246,7 +246,7 @@ public class ScreenTests
         MainMonScene main = tms.GetComponent<MainMonScene>();
         PlayerProfile p = main.playerProfile;
         p.gameObject.SetActive(true);
-        EngineHost.Step(3660f);
+        EngineHost.Step(3690f);
         p.ButtonClick_Close();
         Assert.False(p.gameObject.activeSelf);
         p.gameObject.SetActive(true);
