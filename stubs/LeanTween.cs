@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeOutExpo, easeInOutCirc, easeInOutQuad, easeInOutCubic }
+public enum LeanTweenType { linear, easeOutExpo, easeInOutCirc, easeInOutQuad, easeInOutCubic }
 
 public class LTDescr
 {

@@ -34,24 +34,20 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		[SerializeField] AudioClip m_Clip;
-		[SerializeField] bool m_Loop;
 		AudioClip playing;
 		double startedAt;
 
 		public AudioClip clip { get => m_Clip; set => m_Clip = value; }
-		public bool loop { get => m_Loop; set => m_Loop = value; }
 
-		public bool isPlaying => playing != null && (m_Loop && playing == m_Clip || EngineHost.unscaled - startedAt < playing.length);
+		public bool isPlaying => playing != null && EngineHost.unscaled - startedAt < playing.length;
 
-		public void Play() => Begin(m_Clip);
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) => Begin(clip);
-		public void Stop() => playing = null;
-
-		void Begin(AudioClip c)
+		public void Play()
 		{
-			playing = c;
+			playing = m_Clip;
 			startedAt = EngineHost.unscaled;
 		}
+
+		public void Stop() => playing = null;
 	}
 
 	public class Animator : Behaviour

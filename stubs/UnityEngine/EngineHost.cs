@@ -34,7 +34,6 @@ namespace UnityEngine
 			unscaled += dt;
 			Time.deltaTime = dt * Time.timeScale;
 			scaled += Time.deltaTime;
-			Time.frameCount++;
 			foreach (var b in Behaviours())
 				if (b.awake && !b.started && b.isActiveAndEnabled)
 				{
@@ -172,7 +171,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time => (float)EngineHost.scaled;
 		public static float realtimeSinceStartup => (float)EngineHost.unscaled;
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class Application

@@ -18,7 +18,6 @@ namespace UnityEngine.Events
 		internal List<T> calls = new List<T>();
 
 		public void AddListener(T call) => calls.Add(call);
-		public void RemoveListener(T call) => calls.RemoveAll(c => c.Equals(call));
 		public void RemoveAllListeners() => calls.Clear();
 
 		internal override UnityEventBase Copy()

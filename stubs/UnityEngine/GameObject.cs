@@ -164,9 +164,7 @@ namespace UnityEngine
 	{
 		// Calls the named method after time seconds of scaled time.
 		public void Invoke(string methodName, float time) => EngineHost.invokes.Add(new EngineHost.Pending { target = this, method = methodName, due = EngineHost.scaled + Math.Max(0f, time) });
-		public void CancelInvoke() => EngineHost.invokes.RemoveAll(i => ReferenceEquals(i.target, this));
 		public void CancelInvoke(string methodName) => EngineHost.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName);
-		public bool IsInvoking(string methodName) => EngineHost.invokes.Exists(i => ReferenceEquals(i.target, this) && i.method == methodName);
 		public static void print(object message) => Debug.Log(message);
 	}
 }

@@ -22,9 +22,7 @@ namespace UnityEngine
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
 		public static Object Instantiate(Object original) => Clone(original, null);
-		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent);
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
 		// Deferred to the end of the frame.
 		public static void Destroy(Object obj)
@@ -152,8 +150,6 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-		public static ScriptableObject CreateInstance(Type type) => Make(type, null);
 
 		internal static ScriptableObject Make(Type type, Action<ScriptableObject> fill)
 		{

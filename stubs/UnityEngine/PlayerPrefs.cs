@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal sealed class Store
 		{
 			public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -30,19 +29,16 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => data.Ints.TryGetValue(key, out var v) ? v : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => data.Floats.TryGetValue(key, out var v) ? v : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => data.Strings.TryGetValue(key, out var v) ? v : defaultValue;
 
 		public static void SetInt(string key, int value) { DeleteKey(key); data.Ints[key] = value; }
-		public static void SetFloat(string key, float value) { DeleteKey(key); data.Floats[key] = value; }
 		public static void SetString(string key, string value) { DeleteKey(key); data.Strings[key] = value; }
 
-		public static bool HasKey(string key) => data.Ints.ContainsKey(key) || data.Floats.ContainsKey(key) || data.Strings.ContainsKey(key);
+		public static bool HasKey(string key) => data.Ints.ContainsKey(key) || data.Strings.ContainsKey(key);
 
 		public static void DeleteKey(string key)
 		{
 			data.Ints.Remove(key);
-			data.Floats.Remove(key);
 			data.Strings.Remove(key);
 		}
 

@@ -37,8 +37,6 @@ namespace UnityEngine
 
 		public Transform Find(string n) => children.Find(c => c.name == n);
 
-		public int GetSiblingIndex() => m_Parent is null ? 0 : m_Parent.children.IndexOf(this);
-
 		public void SetSiblingIndex(int index)
 		{
 			if (m_Parent is null) return;
@@ -46,8 +44,6 @@ namespace UnityEngine
 			list.Remove(this);
 			list.Insert(Math.Clamp(index, 0, list.Count), this);
 		}
-
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
@@ -84,7 +80,6 @@ namespace UnityEngine
 		public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
 		public Vector2 offsetMin { get => anchoredPosition - sizeDelta / 2; set => SetOffsets(value, offsetMax); }
 		public Vector2 offsetMax { get => anchoredPosition + sizeDelta / 2; set => SetOffsets(offsetMin, value); }
-		public Rect rect => new Rect(sizeDelta / -2, sizeDelta);
 
 		void SetOffsets(Vector2 min, Vector2 max)
 		{
