@@ -21,21 +21,9 @@ public class CoreTests
 		return Manager.GetActiveMonsters()[i];
 	}
 
-	private static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
 	private static T Get<T>(object target, string field)
 	{
 		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
-	}
-
-	private static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go.AddComponent<T>();
 	}
 
 	[Fact]
@@ -231,43 +219,17 @@ public class CoreTests
 		Assert.False(PlayerPrefs.HasKey("Monster_" + added.MonsterId));
 	}
 
-	private static MessageDialog MakeMessageDialog()
-	{
-		GameObject go = new GameObject("MessageDialog");
-		MessageDialog dialog = go.AddComponent<MessageDialog>();
-		dialog.txtMessage = Child<Text>(go, "Message");
-		dialog.btnOk = Child<Button>(go, "Ok");
-		dialog.btnYes = Child<Button>(go, "Yes");
-		dialog.btnNo = Child<Button>(go, "No");
-		go.SetActive(false);
-		return dialog;
-	}
-
-	private static EditInfo MakeEditInfo()
-	{
-		GameObject go = new GameObject("EditInfo");
-		go.SetActive(false);
-		EditInfo edit = go.AddComponent<EditInfo>();
-		Set(edit, "nameInputfield", Child<InputField>(go, "Name"));
-		Set(edit, "nameErrorTxt", Child<Text>(go, "Error").gameObject);
-		Set(edit, "femaleSelection", Child<Image>(go, "FemaleSelection").gameObject);
-		Set(edit, "maleSelection", Child<Image>(go, "MaleSelection").gameObject);
-		foreach (string button in new[] { "femaleBtn", "maleBtn", "confirmationBtn", "closeBtn" })
-		{
-			Set(edit, button, Child<Button>(go, button));
-		}
-		go.SetActive(true);
-		return edit;
-	}
-
 	[Fact]
 	public void EditInfoChecksTheNameAndChargesTenDiamonds()
 	{
 		UserData.Instance.PlayerName = "Player";
 		UserData.Instance.PlayerGender = Gender.Male;
 		UserData.Instance.Diamond = 5;
-		MessageDialog dialog = MakeMessageDialog();
-		EditInfo edit = MakeEditInfo();
+		PlayerProfile profile = ScreenTests.Load<PlayerProfile>("MainMonScene");
+		profile.gameObject.SetActive(true);
+		profile.ButtonClick_Edit();
+		EditInfo edit = profile.goEdit;
+		MessageDialog dialog = Object.FindObjectOfType<MessageDialog>(true);
 		bool edited = false;
 		edit.AddOnEdit(() => edited = true);
 		InputField name = Get<InputField>(edit, "nameInputfield");

@@ -30,27 +30,6 @@ public class ScreenTests
         return go;
     }
 
-    // Fills the empty scene fields as a scene would: overlays and the game's own components start
-    // inactive, engine components active.
-    static void Fill(Component c)
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(All))
-        {
-            Type t = f.FieldType;
-            if (f.GetValue(c) != null || (f.IsPrivate && !f.IsDefined(typeof(SerializeField)))
-                || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) continue;
-            GameObject go = Obj(f.Name, c.transform, t != typeof(GameObject) && t.Namespace != null);
-            if (t == typeof(GameObject)) f.SetValue(c, go);
-            else if (typeof(Transform).IsAssignableFrom(t)) f.SetValue(c, go.transform);
-            else
-            {
-                Component comp = go.AddComponent(t);
-                f.SetValue(c, comp);
-                if (t.Namespace == null) Fill(comp);
-            }
-        }
-    }
-
     static string Shown(Component c)
     {
         return string.Join(",", c.GetType().GetFields(All).Where(f => f.FieldType == typeof(GameObject))
@@ -73,71 +52,16 @@ public class ScreenTests
 
     static void At(TutorialState state) { Assert.Equal((int)state, TutorialManager.TutorialProgress); }
 
-    static T Scene<T>(string name) where T : MonoBehaviour
+    // Loads the scene as the start builds it and runs its first frame.
+    internal static T Load<T>(string scene) where T : Component
     {
-        GameObject root = Obj(name, Obj("Canvas", null).transform, false);
-        T comp = root.AddComponent<T>();
-        Fill(comp);
-        return comp;
+        EngineHost.SceneBuilder = Scenes.Build;
+        EngineHost.LoadScene(scene);
+        Step();
+        return UnityEngine.Object.FindObjectOfType<T>(true);
     }
 
-    static TutorialMainScene BuildMain()
-    {
-        Transform canvas = Obj("Canvas", null).transform;
-        GameObject root = Obj("Main", canvas, false);
-        ActiveMonPanel panel = Obj("Panel", root.transform).AddComponent<ActiveMonPanel>();
-        panel.monContainer = Obj("Mon", panel.transform).transform;
-        EvolveDialog dialog = Obj("EvolveDialog", root.transform, false).AddComponent<EvolveDialog>();
-        dialog.elementGroup = Obj("Elements", dialog.transform).transform;
-        ToggleGroup group = dialog.elementGroup.gameObject.AddComponent<ToggleGroup>();
-        foreach (Element e in new[] { Element.Fire, Element.Air, Element.Earth, Element.Water })
-            Obj(e.ToString(), dialog.elementGroup).AddComponent<EvolveDialogSelectAnim>().GetComponent<Toggle>().group = group;
-        dialog.btnConfirm = Obj("Confirm", dialog.transform).AddComponent<Button>();
-        panel.evolveDialog = dialog;
-        MainMonScene main = root.AddComponent<MainMonScene>();
-        main.activeMonPanel = panel;
-        main.playerProfile = Obj("Profile", root.transform, false).AddComponent<PlayerProfile>();
-        Fill(main.playerProfile);
-        TutorialMainScene tms = root.AddComponent<TutorialMainScene>();
-        tms.activeMonPanel = panel;
-        tms.goEvolveDialog = dialog.gameObject;
-        tms.goEvolveElementGroup = dialog.elementGroup.gameObject;
-        Fill(tms);
-        Fill(Obj("MessageDialog", canvas, false).AddComponent<MessageDialog>());
-        root.SetActive(true);
-        Step();
-        return tms;
-    }
-
-    static MonsterInventoryManager BuildInventory(bool tutorial)
-    {
-        Transform canvas = Obj("Canvas", null).transform;
-        string[] slots = { "FirstMember", "SecondMember", "ThirdMember" };
-        for (int i = 0; i < slots.Length; i++)
-        {
-            RectTransform slot = Obj(slots[i], canvas).GetComponent<RectTransform>();
-            slot.anchoredPosition = new Vector2(100 + 200 * i, 100);
-            slot.sizeDelta = new Vector2(100, 100);
-        }
-        GameObject root = Obj("Inventory", canvas, false);
-        MonsterInventoryManager mgr = root.AddComponent<MonsterInventoryManager>();
-        mgr.containerParent = Obj("List", root.transform).transform;
-        GameObject entry = Obj("Entry", mgr.containerParent);
-        entry.AddComponent<Button>();
-        mgr.containerTemplate = entry.AddComponent<MonsterContainer>();
-        Fill(mgr.containerTemplate);
-        Get<RectTransform>(mgr.containerTemplate, "myMonsterContainer").gameObject.AddComponent<CanvasGroup>();
-        Fill(mgr);
-        if (tutorial)
-        {
-            TutorialMonsterInventory t = root.AddComponent<TutorialMonsterInventory>();
-            t.tutorialItem = Resources.LoadAll<ItemType>("Data/ItemData")[0];
-            Fill(t);
-        }
-        root.SetActive(true);
-        Step();
-        return mgr;
-    }
+    static Vector2 PositionOf(string name) { return GameObject.Find(name).transform.position; }
 
     static MonsterContainer Entry(MonsterInventoryManager mgr, int n)
     {
@@ -148,7 +72,7 @@ public class ScreenTests
     public void MainTutorial_FeedAndSwipe()
     {
         Fresh((int)TutorialState.WELCOM);
-        TutorialMainScene tms = BuildMain();
+        TutorialMainScene tms = Load<TutorialMainScene>("MainMonScene");
         ActiveMonPanel panel = tms.activeMonPanel;
         Assert.Equal("Welcome, " + UserData.Instance.PlayerName + "!", tms.txtMessage.text);
         Assert.Equal(1, panel.monContainer.childCount);
@@ -193,7 +117,7 @@ public class ScreenTests
     public void FeedingWithoutFood_ChangesNothing()
     {
         Fresh(-1);
-        TutorialMainScene tms = BuildMain();
+        TutorialMainScene tms = Load<TutorialMainScene>("MainMonScene");
         UserData.Instance.Food = 0;
         Monster mon = MonsterManager.Instance.GetActiveMonsters()[0];
         float hunger = mon.Hunger, exp = mon.Exp;
@@ -211,7 +135,7 @@ public class ScreenTests
         Monster mon = MonsterManager.Instance.GetActiveMonsters()[1];
         for (int i = 0; i < 10 && !mon.CanEvolve(); i++) mon.IncreaseExp(3163);
         string oldType = mon.TypeId;
-        TutorialMainScene tms = BuildMain();
+        TutorialMainScene tms = Load<TutorialMainScene>("MainMonScene");
         Assert.Equal(1, tms.activeMonPanel.currentIndex);
         tms.ButtonClick_Next();
         tms.activeMonPanel.OnPointerClick(Ptr(0, 0));
@@ -242,7 +166,7 @@ public class ScreenTests
         UserData u = UserData.Instance;
         u.PlayerName = "Ann"; u.Level = 3; u.Exp = 50; u.MaxExp = 200; u.TapCount = 7;
         u.PlayerGender = Gender.Female; u.Diamond = 25;
-        TutorialMainScene tms = BuildMain();
+        TutorialMainScene tms = Load<TutorialMainScene>("MainMonScene");
         MainMonScene main = tms.GetComponent<MainMonScene>();
         PlayerProfile p = main.playerProfile;
         p.gameObject.SetActive(true);
@@ -279,7 +203,7 @@ public class ScreenTests
     {
         Fresh(-1);
         MonsterManager.Instance.AddMonster(MonsterManager.Instance.GetActiveMonsters()[0].TypeId);
-        MonsterInventoryManager mgr = BuildInventory(false);
+        MonsterInventoryManager mgr = Load<MonsterInventoryManager>("MonsterInventory");
         Func<int, bool> masked = n => Get<GameObject>(Entry(mgr, n), "masking").activeSelf;
         Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(0, 4).Select(masked).ToArray());
 
@@ -289,7 +213,7 @@ public class ScreenTests
         Assert.Same(second, party[1]);
         Assert.False(masked(3));
 
-        Drag(Entry(mgr, 3), new Vector2(0, -300), new Vector2(310, 110));
+        Drag(Entry(mgr, 3), new Vector2(0, -300), PositionOf("SecondMember"));
         Assert.Same(Entry(mgr, 3).GetMonsterType(), party[1]);
         Assert.True(masked(3));
         Assert.False(masked(1));
@@ -305,12 +229,12 @@ public class ScreenTests
     public void InventoryTutorial_PartyAndEquip()
     {
         Fresh((int)TutorialState.PartyMessage1);
-        MonsterInventoryManager mgr = BuildInventory(true);
+        MonsterInventoryManager mgr = Load<MonsterInventoryManager>("MonsterInventory");
         TutorialMonsterInventory t = mgr.GetComponent<TutorialMonsterInventory>();
         t.ButtonClick_Next();
         t.ButtonClick_Next();
         Assert.False(mgr.GetContainerByNumber(1).GetComponent<Button>().interactable);
-        Drag(Entry(mgr, 1), new Vector2(0, -300), new Vector2(100, 100));
+        Drag(Entry(mgr, 1), new Vector2(0, -300), PositionOf("FirstMember"));
         Step();
         At(TutorialState.PartyMessage3);
 
@@ -334,9 +258,7 @@ public class ScreenTests
     public void WorldMapTutorial_EachStepShowsItsOwnOverlay()
     {
         Fresh((int)TutorialState.WorldMapMessage1);
-        TutorialWorldMap w = Scene<TutorialWorldMap>("WorldMap");
-        w.gameObject.SetActive(true);
-        Step();
+        TutorialWorldMap w = Load<TutorialWorldMap>("WorldMap");
         string msg = "goMessage,goBlackScreen,goScreenBlocker";
         string[] expected = { msg + ",goStaminaMessage", msg, "goChooseStageTutorial1", msg, msg + ",goElementChart", msg, "goChooseStageTutorial2" };
         foreach (string e in expected)
@@ -352,9 +274,7 @@ public class ScreenTests
     public void GachaponTutorial_WaitsForResult()
     {
         Fresh((int)TutorialState.GACHAPON3);
-        TutorialGachapon g = Scene<TutorialGachapon>("Gachapon");
-        g.gameObject.SetActive(true);
-        Step();
+        TutorialGachapon g = Load<TutorialGachapon>("Gachapon");
         Assert.Equal("goScreenBlockerAlpha", Shown(g));
         EngineHost.Run(0.75f);
         At(TutorialState.GACHAPON3);
