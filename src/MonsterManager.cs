@@ -28,6 +28,7 @@ public class MonsterManager
 		// An empty save means a first launch: the first three predefined monsters are created and
 		// placed in the party.
 		if (monsterList.Count == 0) {
+			PlayerPrefsManager.GetFirstPlayTime();
 			PredefinedMonster[] initialMons = GameConfig.instance.initialMonsterDataList;
 			for (int i = 0; i < ACTIVE_MONSTER_COUNT; i++)
 			{

@@ -77,7 +77,7 @@ public static class PlayerPrefsManager
 		PlayerPrefs.SetInt(TUTORIAL_PROGRESS, progress);
 	}
 
-	// The game time of the first call, kept from then on.
+	// The game time of the first call (a new player's first start), kept from then on.
 	public static DateTime GetFirstPlayTime()
 	{
 		if (!PlayerPrefs.HasKey(FIRST_PLAY_TIME))
@@ -154,12 +154,13 @@ public static class PlayerPrefsManager
 	}
 
 	/// <summary>
-	/// Writes the player's data, tutorial step and game time, saves PlayerPrefs, then calls back. There is no
-	/// server, so sync changes nothing: everything is kept on the device.
+	/// Writes the player's data, monsters, tutorial step and game time, saves PlayerPrefs, then calls
+	/// back. There is no server, so sync changes nothing: everything is kept on the device.
 	/// </summary>
 	public static void SaveModifiedData(Action callback, bool sync)
 	{
 		SetUserData(UserData.Instance);
+		MonsterManager.Instance.GetMonsterList().ForEach(MonsterManager.Instance.CommitMonster);
 		SetTutorialProgress(TutorialManager.TutorialProgress);
 		PlayerPrefs.SetString(LAST_SAVE_TIME, ServerTimeCache.UtcNow.ToString("O"));
 		PlayerPrefs.Save();

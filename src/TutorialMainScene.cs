@@ -402,6 +402,7 @@ public class TutorialMainScene : MonoBehaviour
     void WaitingTutorial1()
     {
         HideAll();
+        mainMonScene.activeMonPanel.SetCurrentIndex(1);
         activeMonPanel.SwipeEnabled = false;
         activeMonPanel.ClickEnabled = true;
         goFeedTutorial.SetActive(true);

@@ -160,6 +160,9 @@ public class CoreTests
 		first.UseCount = 3;
 		first.ArtifactEquipped = ItemDatabase.GetItemType("ar0001") as Artifact;
 		Manager.CommitMonster(first);
+		// A grant that was not committed is kept by the save.
+		Party(1).IncreaseExp(10);
+		PlayerPrefsManager.SaveModifiedData(null, true);
 		System.DateTime firstPlay = PlayerPrefsManager.GetFirstPlayTime();
 
 		// Time keeps running for the saved party.
@@ -175,6 +178,7 @@ public class CoreTests
 		Assert.Equal(160f, back.Exp, 1);
 		Assert.Equal(29f, back.Hunger, 1);
 		Assert.Equal(3, back.UseCount);
+		Assert.Equal(10f, party[1].Exp);
 		Assert.Equal("ar0001", back.ArtifactEquipped.id);
 		Assert.Equal(first.CreationTime, back.CreationTime);
 		Monster benched = Manager.GetMonsterList().Find(x => x.MonsterId == "mi00003");
@@ -182,6 +186,12 @@ public class CoreTests
 
 		Assert.Equal("mi00005", Manager.AddMonster("m001").MonsterId);
 		Assert.Equal(firstPlay, PlayerPrefsManager.GetFirstPlayTime());
+
+		// On a restart game time resumes from the last save and counts all the engine's time since
+		// its start, also the time before anything read it.
+		typeof(ServerTimeCache).GetField("isCached", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		EngineHost.Step(300f);
+		Assert.Equal(Time.realtimeSinceStartup, (ServerTimeCache.UtcNow - PlayerPrefsManager.GetLastSaveTime()).TotalSeconds, 0);
 	}
 
 	[Fact]

@@ -111,6 +111,15 @@ public class ScreenTests
         Assert.Equal(1, panel.currentIndex);
         Drag(panel, new Vector2(100, 0), new Vector2(300, 0));
         Assert.Equal(0, panel.currentIndex);
+
+        // Resumed at WAITING2, as after a restart, the panel shows the second monster; feeding it
+        // moves on.
+        TutorialManager.TutorialProgress = (int)TutorialState.WAITING2;
+        tms = Load<TutorialMainScene>("MainMonScene");
+        Assert.Equal(1, tms.activeMonPanel.currentIndex);
+        tms.activeMonPanel.OnPointerClick(Ptr(0, 0));
+        Step();
+        At(TutorialState.WAITING3);
     }
 
     [Fact]
@@ -169,8 +178,9 @@ public class ScreenTests
         TutorialMainScene tms = Load<TutorialMainScene>("MainMonScene");
         MainMonScene main = tms.GetComponent<MainMonScene>();
         PlayerProfile p = main.playerProfile;
-        p.gameObject.SetActive(true);
+        // Time played counts from the first start, before the profile is first opened.
         EngineHost.Step(3690f);
+        p.gameObject.SetActive(true);
         p.ButtonClick_Close();
         Assert.False(p.gameObject.activeSelf);
         p.gameObject.SetActive(true);
