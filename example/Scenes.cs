@@ -63,21 +63,23 @@ public static class Scenes
         // that as well as stepping on.
         Wire(tutorial.goEvolveTutorial4, tutorial.ButtonClick_EvolveElement, tutorial.ButtonClick_Next);
         Wire(tutorial.goEvolveTutorial5, evolve.btnConfirm.Press, tutorial.ButtonClick_Next);
-        Leave(tutorial.goWorldMap1, tutorial.ButtonClick_Next, "WorldMap");
-        Leave(tutorial.goGachapon1, tutorial.ButtonClick_Next, "Gachapon");
-        Leave(tutorial.goMonInventory1, tutorial.ButtonClick_Next, "MonsterInventory");
+        Wire(tutorial.goWorldMap1, tutorial.ButtonClick_Next, () => BottomPanel.GetInstance().ButtonClick_WorldMap());
+        Wire(tutorial.goGachapon1, tutorial.ButtonClick_Next, () => BottomPanel.GetInstance().ButtonClick_Gachapon());
+        Wire(tutorial.goMonInventory1, tutorial.ButtonClick_Next, () => BottomPanel.GetInstance().ButtonClick_Character());
         Wire(tutorial.goTutorialReward, tutorial.CompleteTutorial, tutorial.ButtonClick_Next);
     }
 
     private static void WorldMap(Transform parent)
     {
-        TutorialWorldMap tutorial = Make("WorldMap", parent).AddComponent<TutorialWorldMap>();
+        GameObject go = Make("WorldMap", parent);
+        WorldMapScene scene = Buttons(go.AddComponent<WorldMapScene>());
+        scene.elementChartDialog = Buttons(Make("ElementChartDialog", parent).AddComponent<ElementChartDialog>());
+        scene.elementChartDialog.gameObject.SetActive(false);
+        TutorialWorldMap tutorial = go.AddComponent<TutorialWorldMap>();
         // The tutorial's element chart step shows the chart dialog itself.
-        tutorial.goElementChart = Buttons(Make("ElementChartDialog", parent).AddComponent<ElementChartDialog>()).gameObject;
-        tutorial.goElementChart.SetActive(false);
+        tutorial.goElementChart = scene.elementChartDialog.gameObject;
         Tutorial(tutorial, "goChooseStageTutorial1");
-        Leave(tutorial.goChooseStageTutorial2, tutorial.ButtonClick_Next, "Battle");
-        Leave(Make("Stage", parent), null, "Battle");
+        Wire(tutorial.goChooseStageTutorial2, tutorial.ButtonClick_Next, scene.ButtonClick_Stage);
     }
 
     private static void Battle(Transform parent)
@@ -104,21 +106,15 @@ public static class Scenes
         foreach (BattleSlot slot in tutorial.battleSlots)
             Nest(slot.gameObject, tutorial.goMyMons);
         Nest(tutorial.powerBar.gameObject, tutorial.goPowerBar2);
-        Wire(tutorial.goPowerBar2, battle.ButtonClick_PowerBar, tutorial.ButtonClick_Next);
-        // The way home; in the two steps that end the battle's part it also ends the step.
-        Leave(Make("Home", parent), () =>
-        {
-            int step = TutorialManager.TutorialProgress;
-            if (step == (int)TutorialState.LOST_MAIN || step == (int)TutorialState.WIN_MAIN)
-                tutorial.ButtonClick_Next();
-        }, "MainMonScene");
+        Wire(tutorial.goPowerBar2, battle.UseSkill, tutorial.ButtonClick_Next);
+        Wire(Make("Home", parent), battle.ButtonClick_Home);
     }
 
     private static void Gachapon(Transform parent)
     {
         TutorialGachapon tutorial = Make("Gachapon", parent).AddComponent<TutorialGachapon>();
         Tutorial(tutorial, "goPlayTutorial");
-        Leave(tutorial.goCloseResult, tutorial.ButtonClick_Next, "MainMonScene");
+        Wire(tutorial.goCloseResult, tutorial.ButtonClick_Next, () => BottomPanel.GetInstance().ButtonClick_Home());
     }
 
     private static void MonsterInventory(Transform parent)
@@ -144,7 +140,7 @@ public static class Scenes
         Tutorial(tutorial, "goEquipTutorial2", "goEquipTutorial3", "goEquipTutorial4", "goEquipTutorial5");
         foreach (RectTransform hand in new[] { tutorial.goHandTutorial, tutorial.goPartyTutorial_Hold, tutorial.goPartyTutorial_Release })
             Nest(hand.gameObject, tutorial.goPartyTutorial);
-        Leave(tutorial.goWorldMap, tutorial.ButtonClick_Next, "WorldMap");
+        Wire(tutorial.goWorldMap, tutorial.ButtonClick_Next, () => BottomPanel.GetInstance().ButtonClick_WorldMap());
     }
 
     #region Helpers
@@ -232,16 +228,6 @@ public static class Scenes
         Button button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
         foreach (UnityAction action in actions)
             button.onClick.AddListener(action);
-    }
-
-    /// <summary>
-    /// A button that does its step, if any, then loads the scene after the frame.
-    /// </summary>
-    private static void Leave(GameObject go, UnityAction step, string scene)
-    {
-        if (step != null)
-            Wire(go, step);
-        Wire(go, () => Application.LoadLevel(scene));
     }
 
     private static void Nest(GameObject child, GameObject parent)

@@ -131,12 +131,39 @@ public class BattleScene : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A full bar uses the current monster's skill: a damage skill hits the opponent attackCount
-	/// times with its initial damage; a heal skill gives back effectValue of the user's MaxHp.
+	/// A full bar uses the current monster's skill.
 	/// </summary>
 	public void ButtonClick_PowerBar()
 	{
-		if (isOver || power < FULL_POWER)
+		if (power < FULL_POWER)
+			return;
+
+		UseSkill();
+	}
+
+	/// <summary>
+	/// The way home; in the tutorial's steps that end the battle (LOST_MAIN, WIN_MAIN) it also steps
+	/// the tutorial on.
+	/// </summary>
+	public void ButtonClick_Home()
+	{
+		int step = TutorialManager.TutorialProgress;
+		if (step == (int)TutorialState.LOST_MAIN || step == (int)TutorialState.WIN_MAIN)
+			GetComponent<TutorialBattle>().ButtonClick_Next();
+		SoundManager.Instance.PlayMainButtonSound();
+		Application.LoadLevel("MainMonScene");
+	}
+	#endregion
+
+	#region Public Method
+	/// <summary>
+	/// Uses the current monster's skill and empties the bar: a damage skill hits the opponent
+	/// attackCount times with its initial damage; a heal skill gives back effectValue of the user's
+	/// MaxHp. The tutorial's skill step uses it before the bar is full.
+	/// </summary>
+	public void UseSkill()
+	{
+		if (isOver)
 			return;
 
 		power = 0f;
@@ -153,9 +180,7 @@ public class BattleScene : MonoBehaviour
 			HitOpponent(skill.initalDamage * skill.attackCount);
 		}
 	}
-	#endregion
 
-	#region Public Method
 	public BattleMonster[] GetMyMonsters()
 	{
 		return myMonsters;

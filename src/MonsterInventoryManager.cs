@@ -59,9 +59,19 @@ public class MonsterInventoryManager : MonoBehaviour
         goInfo.SetActive(false);
     }
 
+    /// <summary>
+    /// A party member dropped on another slot swaps places with the monster there.
+    /// </summary>
     private void OnEndDrag_Container(Monster monster, int position)
     {
+        Monster[] party = MonsterManager.Instance.GetActiveMonsters();
+        int from = System.Array.IndexOf(party, monster);
+        Monster replaced = party[position];
         MonsterManager.Instance.SetActiveMonster(monster, position);
+        if (from >= 0 && replaced != null)
+        {
+            MonsterManager.Instance.SetActiveMonster(replaced, from);
+        }
         RefreshParty();
     }
 

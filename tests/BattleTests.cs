@@ -284,17 +284,33 @@ public class BattleTests
 		mons[2].CurrentHp = 0;
 		EngineHost.Step(0f);
 		Assert.Equal((int)TutorialState.LOST_MESSAGE, TutorialManager.TutorialProgress);
+
+		// The way home steps the tutorial on at LOST_MAIN only.
+		t.ButtonClick_Next();
+		b.ButtonClick_Home();
+		Assert.Equal((int)TutorialState.EVOLVE1, TutorialManager.TutorialProgress);
+		b.ButtonClick_Home();
+		Assert.Equal((int)TutorialState.EVOLVE1, TutorialManager.TutorialProgress);
 	}
 
 	[Fact]
-	public void SkillTutorialShowsAFullBarAndMovesOnAfterHalfASecond()
+	public void SkillTutorialUsesTheSkillFromItsFullBarAndMovesOnAfterHalfASecond()
 	{
 		Fresh((int)TutorialState.SKILL_TUTORIAL);
-		var b = Battle(true);
-		var t = b.GetComponent<TutorialBattle>();
+		var t = ScreenTests.Load<TutorialBattle>("Battle");
+		var b = t.GetComponent<BattleScene>();
 		Assert.Equal(1f, t.powerBar.imgFill.fillAmount);
 		Assert.Same(b.GetCurrentElementIcon(), t.powerBar.imgElement.sprite);
-		t.ButtonClick_Next();
+
+		// Its bar uses the skill though the battle's own bar is not full, and empties that bar.
+		var opp = Opp(b);
+		opp.CurrentHp = 100000;
+		b.ButtonClick_Enemy();
+		float hp = opp.CurrentHp;
+		var skill = b.GetMyMon().Skill;
+		t.goPowerBar2.GetComponent<Button>().Press();
+		Assert.Equal(hp - skill.initalDamage * skill.attackCount, opp.CurrentHp, 2);
+		Assert.Equal(0f, b.powerBar.imgFill.fillAmount);
 		EngineHost.Run(0.4f);
 		Assert.Equal((int)TutorialState.SKILL_WAIT, TutorialManager.TutorialProgress);
 		EngineHost.Run(0.2f);

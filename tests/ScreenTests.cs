@@ -228,6 +228,12 @@ public class ScreenTests
         Assert.True(masked(3));
         Assert.False(masked(1));
 
+        // A party member dropped on another slot swaps places with the monster there.
+        Monster first = party[0], third = party[2];
+        Drag(Entry(mgr, 0), new Vector2(0, -300), PositionOf("ThirdMember"));
+        Assert.Equal(new[] { third, Entry(mgr, 3).GetMonsterType(), first }, party);
+        Assert.True(first.IsActive && third.IsActive);
+
         Assert.False(mgr.GetIsShowInfo());
         mgr.GetContainerByNumber(2).GetComponent<Button>().Press();
         Assert.True(mgr.GetIsShowInfo() && mgr.goInfo.activeSelf);
@@ -278,6 +284,16 @@ public class ScreenTests
         }
         At(TutorialState.ATTACK_TUTORIAL);
         Assert.Equal("goChooseStageTutorial2", Shown(w));
+
+        // Outside the tutorial the chart opens from its button and its Close hides it.
+        WorldMapScene scene = w.GetComponent<WorldMapScene>();
+        scene.ButtonClick_ElementChart();
+        Assert.True(scene.elementChartDialog.gameObject.activeSelf);
+        scene.elementChartDialog.ButtonClick_Close();
+        Assert.False(scene.elementChartDialog.gameObject.activeSelf);
+        scene.ButtonClick_Stage();
+        Step();
+        Assert.Equal("Battle", Application.loadedLevelName);
     }
 
     [Fact]
