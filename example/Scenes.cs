@@ -112,9 +112,16 @@ public static class Scenes
 
     private static void Gachapon(Transform parent)
     {
-        TutorialGachapon tutorial = Make("Gachapon", parent).AddComponent<TutorialGachapon>();
-        Tutorial(tutorial, "goPlayTutorial");
-        Wire(tutorial.goCloseResult, tutorial.ButtonClick_Next, () => BottomPanel.GetInstance().ButtonClick_Home());
+        GameObject go = Make("Gachapon", parent);
+        GachaponScene gachapon = Buttons(Fill(go.AddComponent<GachaponScene>()));
+        Nest(gachapon.txtResult.gameObject, gachapon.goResult);
+        Nest(go.transform.Find("CloseResult").gameObject, gachapon.goResult);
+        gachapon.goResult.SetActive(false);
+
+        TutorialGachapon tutorial = go.AddComponent<TutorialGachapon>();
+        Tutorial(tutorial);
+        Wire(tutorial.goPlayTutorial, gachapon.ButtonClick_PlayGold, tutorial.ButtonClick_Next);
+        Wire(tutorial.goCloseResult, gachapon.ButtonClick_CloseResult, tutorial.ButtonClick_Next, () => BottomPanel.GetInstance().ButtonClick_Home());
     }
 
     private static void MonsterInventory(Transform parent)
@@ -134,10 +141,13 @@ public static class Scenes
         inventory.goInfo.SetActive(false);
         Nest(inventory.txtInfo.gameObject, inventory.goInfo);
         Wire(Make("CloseInfo", inventory.goInfo.transform), inventory.ButtonClick_CloseInfo);
+        Wire(Make("Equip", inventory.goInfo.transform), inventory.ButtonClick_Equip);
 
         TutorialMonsterInventory tutorial = go.AddComponent<TutorialMonsterInventory>();
         tutorial.tutorialItem = Resources.Load<ItemType>("Data/ItemData/ar0001");
-        Tutorial(tutorial, "goEquipTutorial2", "goEquipTutorial3", "goEquipTutorial4", "goEquipTutorial5");
+        Tutorial(tutorial, "goEquipTutorial2", "goEquipTutorial4", "goEquipTutorial5");
+        // The step after "Let's equip it!" presses the info page's equip button.
+        Wire(tutorial.goEquipTutorial3, inventory.ButtonClick_Equip, tutorial.ButtonClick_Next);
         foreach (RectTransform hand in new[] { tutorial.goHandTutorial, tutorial.goPartyTutorial_Hold, tutorial.goPartyTutorial_Release })
             Nest(hand.gameObject, tutorial.goPartyTutorial);
         Wire(tutorial.goWorldMap, tutorial.ButtonClick_Next, () => BottomPanel.GetInstance().ButtonClick_WorldMap());

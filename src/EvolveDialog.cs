@@ -56,6 +56,23 @@ public class EvolveDialog : MonoBehaviour
         return -1;
     }
 
+    private static bool HasMaterials(MonsterType form)
+    {
+        foreach (ItemData material in form.materialList)
+        {
+            ItemData held = ItemManager.GetItem(ItemDatabase.GetItemType(material.itemId));
+            if (held == null || held.count < material.count)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Evolves into the chosen element's form only when the player holds its materials; otherwise
+    /// nothing evolves and the dialog stays open.
+    /// </summary>
     private void ButtonClick_Confirm()
     {
         int idx = GetSelectedIndex();
@@ -64,11 +81,16 @@ public class EvolveDialog : MonoBehaviour
             return;
         }
         MonsterType form = MonsterFactory.GetEvolveMonsterList(monster.TypeId).Find(x => x.element == ELEMENT_ORDER[idx]);
-        if (form == null)
+        if (form == null || !HasMaterials(form))
         {
             return;
         }
 
+        // Evolving uses up the form's materials.
+        foreach (ItemData material in form.materialList)
+        {
+            ItemManager.AddItem(ItemDatabase.GetItemType(material.itemId), -material.count);
+        }
         SoundManager.Instance.PlayMainButtonSound();
         monster.Evolve(form);
         MonsterManager.Instance.CommitMonster(monster);

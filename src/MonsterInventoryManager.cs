@@ -18,6 +18,7 @@ public class MonsterInventoryManager : MonoBehaviour
     private List<MonsterContainer> containers = new List<MonsterContainer>();
     private Transform[] slots;
     private bool isShowInfo;
+    private Monster shownMonster;
 
     void Start()
     {
@@ -60,6 +61,25 @@ public class MonsterInventoryManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Puts the first artifact the player holds on the monster the info page shows, using up one of
+    /// it; with none held nothing changes.
+    /// </summary>
+    public void ButtonClick_Equip()
+    {
+        ItemData held = PlayerPrefsManager.GetItemList().Find(x => x.count > 0 && ItemDatabase.GetItemType(x.itemId) is Artifact);
+        if (held == null)
+        {
+            return;
+        }
+
+        Artifact artifact = (Artifact)ItemDatabase.GetItemType(held.itemId);
+        ItemManager.AddItem(artifact, -1);
+        shownMonster.ArtifactEquipped = artifact;
+        MonsterManager.Instance.CommitMonster(shownMonster);
+        ShowInfo(shownMonster);
+    }
+
+    /// <summary>
     /// A party member dropped on another slot swaps places with the monster there.
     /// </summary>
     private void OnEndDrag_Container(Monster monster, int position)
@@ -78,8 +98,10 @@ public class MonsterInventoryManager : MonoBehaviour
     private void ShowInfo(Monster monster)
     {
         SoundManager.Instance.PlayMainButtonSound();
-        txtInfo.text = monster.MonsterName + "\nLv " + monster.Level + "\nHP " + monster.Hp
-            + "\nATK " + monster.Attack + "\nDEF " + monster.Defense;
+        shownMonster = monster;
+        // Each stat with its artifact bonus.
+        txtInfo.text = monster.MonsterName + "\nLv " + monster.Level + "\nHP " + (monster.Hp + monster.BonusHp)
+            + "\nATK " + (monster.Attack + monster.BonusAttack) + "\nDEF " + (monster.Defense + monster.BonusDefense);
         goInfo.SetActive(true);
         isShowInfo = true;
     }

@@ -137,38 +137,6 @@ public class ScreenTests
     }
 
     [Fact]
-    public void MainTutorial_Evolve()
-    {
-        Fresh((int)TutorialState.EVOLVE_MESSAGE6);
-        TutorialManager.favouriteElement = Element.Earth;
-        Monster mon = MonsterManager.Instance.GetActiveMonsters()[1];
-        for (int i = 0; i < 10 && !mon.CanEvolve(); i++) mon.IncreaseExp(3163);
-        string oldType = mon.TypeId;
-        TutorialMainScene tms = Load<TutorialMainScene>("MainMonScene");
-        Assert.Equal(1, tms.activeMonPanel.currentIndex);
-        tms.ButtonClick_Next();
-        tms.activeMonPanel.OnPointerClick(Ptr(0, 0));
-        Assert.True(tms.goEvolveDialog.activeSelf);
-        Step();
-        At(TutorialState.EVOLVE_TUTORIAL4);
-
-        EvolveDialog dialog = tms.goEvolveDialog.GetComponent<EvolveDialog>();
-        Assert.False(dialog.btnConfirm.interactable);
-        tms.ButtonClick_EvolveElement();
-        Toggle[] toggles = dialog.elementGroup.GetComponentsInChildren<Toggle>();
-        Assert.Equal(new[] { false, false, true, false }, toggles.Select(t => t.isOn).ToArray());
-        Assert.True(dialog.btnConfirm.interactable);
-
-        tms.ButtonClick_Next();
-        dialog.btnConfirm.Press();
-        Assert.False(tms.goEvolveDialog.activeSelf);
-        Assert.Equal(Element.Earth, mon.ElementType);
-        Assert.Contains(mon.TypeId, MonsterFactory.GetEvolveMonsterList(oldType).Select(t => t.typeId));
-        MonsterManager.Instance.MonsterManagerRefresh();
-        Assert.Equal(mon.TypeId, MonsterManager.Instance.GetActiveMonsters()[1].TypeId);
-    }
-
-    [Fact]
     public void Profile_ShowsPlayerAndEdits()
     {
         Fresh(-1);
@@ -237,6 +205,9 @@ public class ScreenTests
         Assert.False(mgr.GetIsShowInfo());
         mgr.GetContainerByNumber(2).GetComponent<Button>().Press();
         Assert.True(mgr.GetIsShowInfo() && mgr.goInfo.activeSelf);
+        // Holding no artifact, equip changes nothing.
+        mgr.ButtonClick_Equip();
+        Assert.Null(Entry(mgr, 2).GetMonsterType().ArtifactEquipped);
         mgr.ButtonClick_CloseInfo();
         Assert.False(mgr.GetIsShowInfo());
     }
@@ -268,6 +239,23 @@ public class ScreenTests
         At(TutorialState.WaitEquip);
         EngineHost.Run(0.55f);
         At(TutorialState.EquipMessage2);
+
+        // The equip step puts the artifact on the shown monster: the info adds its bonus, the item
+        // is used up, and it is saved and fights with it.
+        for (int i = 0; i < 3; i++) t.ButtonClick_Next();
+        At(TutorialState.EquipTutorial3);
+        t.goEquipTutorial3.GetComponent<Button>().Press();
+        At(TutorialState.EquipTutorial4);
+        Monster mon = Entry(mgr, 1).GetMonsterType();
+        Assert.Same(t.tutorialItem, mon.ArtifactEquipped);
+        Assert.True(mon.BonusHp > 0);
+        Assert.Contains("HP " + (mon.Hp + mon.BonusHp) + "\n", mgr.txtInfo.text);
+        Assert.Equal(0, ItemManager.GetItem(t.tutorialItem).count);
+        MonsterManager.Instance.MonsterManagerRefresh();
+        mon = MonsterManager.Instance.GetActiveMonsters()[0];
+        Assert.Equal(t.tutorialItem.id, mon.ArtifactEquipped.id);
+        BattleScene battle = Load<BattleScene>("Battle");
+        Assert.Equal(mon.Hp + mon.BonusHp, battle.GetMyMonsters()[0].MaxHp);
     }
 
     [Fact]
@@ -297,16 +285,76 @@ public class ScreenTests
     }
 
     [Fact]
-    public void GachaponTutorial_WaitsForResult()
+    public void GachaponDrawsTheElementThatTheEvolveTutorialUses()
     {
-        Fresh((int)TutorialState.GACHAPON3);
+        Fresh((int)TutorialState.GACHAPON2);
+        Monster mon = MonsterManager.Instance.GetActiveMonsters()[1];
+        for (int i = 0; i < 10 && !mon.CanEvolve(); i++) mon.IncreaseExp(3163);
+        string oldType = mon.TypeId;
         TutorialGachapon g = Load<TutorialGachapon>("Gachapon");
+        GachaponScene machine = g.GetComponent<GachaponScene>();
+
+        // Too little gold draws nothing.
+        UserData.Instance.Gold = GachaponScene.GOLD_PRICE - 1;
+        machine.ButtonClick_PlayGold();
+        Assert.Equal(GachaponScene.GOLD_PRICE - 1, UserData.Instance.Gold);
+        Assert.Empty(PlayerPrefsManager.GetItemList());
+        Assert.False(machine.goResult.activeSelf);
+
+        // The play overlay draws an element: its item, the material of its form, is given, and it
+        // is the favourite element.
+        UserData.Instance.Gold = 1000;
+        g.goPlayTutorial.GetComponent<Button>().Press();
+        Assert.Equal(1000 - GachaponScene.GOLD_PRICE, UserData.Instance.Gold);
+        ItemData given = Assert.Single(PlayerPrefsManager.GetItemList());
+        Assert.Equal(1, given.count);
+        Element drawn = MonsterFactory.GetEvolveMonsterList(oldType).Find(f => f.materialList[0].itemId == given.itemId).element;
+        Assert.Equal(drawn, TutorialManager.favouriteElement);
+        Assert.True(machine.goResult.activeSelf);
+        Assert.Equal(drawn.ToString(), machine.txtResult.text);
+        At(TutorialState.GACHAPON3);
         Assert.Equal("goScreenBlockerAlpha", Shown(g));
         EngineHost.Run(0.75f);
         At(TutorialState.GACHAPON3);
         EngineHost.Run(0.15f);
         At(TutorialState.GACHAPON4);
-        Assert.Equal("goMessage,goScreenBlocker", Shown(g));
+        g.ButtonClick_Next();
+        g.goCloseResult.GetComponent<Button>().Press();
+        Assert.False(machine.goResult.activeSelf);
+        Step();
+        Step();
+        Assert.Equal("MainMonScene", Application.loadedLevelName);
+        At(TutorialState.EVOLVE_MESSAGE6);
+
+        TutorialMainScene tms = UnityEngine.Object.FindObjectOfType<TutorialMainScene>();
+        Assert.Equal(1, tms.activeMonPanel.currentIndex);
+        tms.ButtonClick_Next();
+        tms.activeMonPanel.OnPointerClick(Ptr(0, 0));
+        Assert.True(tms.goEvolveDialog.activeSelf);
+        Step();
+        At(TutorialState.EVOLVE_TUTORIAL4);
+
+        // The arrow points at the drawn element. Without its material another element evolves
+        // nothing and the dialog stays open.
+        int idx = (int)drawn;
+        Assert.Equal(new[] { -285f, -96f, 91f, 284f }[idx], tms.goEvolveArrow.GetComponent<RectTransform>().anchoredPosition.x);
+        EvolveDialog dialog = tms.goEvolveDialog.GetComponent<EvolveDialog>();
+        Assert.False(dialog.btnConfirm.interactable);
+        Toggle[] toggles = dialog.elementGroup.GetComponentsInChildren<Toggle>();
+        toggles[(idx + 1) % 4].isOn = true;
+        dialog.btnConfirm.Press();
+        Assert.True(tms.goEvolveDialog.activeSelf);
+        Assert.Equal(oldType, mon.TypeId);
+
+        tms.goEvolveTutorial4.GetComponent<Button>().Press();
+        Assert.Equal(Enumerable.Range(0, 4).Select(i => i == idx), toggles.Select(t => t.isOn));
+        tms.goEvolveTutorial5.GetComponent<Button>().Press();
+        At(TutorialState.EVOLVE3);
+        Assert.False(tms.goEvolveDialog.activeSelf);
+        Assert.Equal(drawn, mon.ElementType);
+        Assert.Equal(0, ItemManager.GetItem(ItemDatabase.GetItemType(given.itemId)).count);
+        MonsterManager.Instance.MonsterManagerRefresh();
+        Assert.Equal(mon.TypeId, MonsterManager.Instance.GetActiveMonsters()[1].TypeId);
     }
 
     [Fact]

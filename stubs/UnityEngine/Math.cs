@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: vectors, colours, rectangles and Mathf.
+// Stand-in for the Unity engine: vectors, colours, rectangles, Mathf and Random.
 using System;
 using System.Globalization;
 
@@ -99,5 +99,13 @@ namespace UnityEngine
 		public static float Clamp01(float value) => Clamp(value, 0, 1);
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0, length);
+	}
+
+	public static class Random
+	{
+		static readonly System.Random random = new System.Random();
+
+		// An int from min up to but not including max.
+		public static int Range(int min, int max) => random.Next(min, max);
 	}
 }
