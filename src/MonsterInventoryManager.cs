@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -66,13 +67,13 @@ public class MonsterInventoryManager : MonoBehaviour
     /// </summary>
     public void ButtonClick_Equip()
     {
-        ItemData held = PlayerPrefsManager.GetItemList().Find(x => x.count > 0 && ItemDatabase.GetItemType(x.itemId) is Artifact);
-        if (held == null)
+        Artifact artifact = PlayerPrefsManager.GetItemList().Where(x => x.count > 0)
+            .Select(x => ItemDatabase.GetItemType(x.itemId)).OfType<Artifact>().FirstOrDefault();
+        if (artifact == null)
         {
             return;
         }
 
-        Artifact artifact = (Artifact)ItemDatabase.GetItemType(held.itemId);
         ItemManager.AddItem(artifact, -1);
         shownMonster.ArtifactEquipped = artifact;
         MonsterManager.Instance.CommitMonster(shownMonster);
