@@ -37,7 +37,7 @@ public class BottomPanel : MonoBehaviour {
     {
 		LoadSceneSounds ();
 
-		if (SoundManager.Instance.IsAudioPlaying (SoundManager.SoundChannel.ButtonClick) == false) 
+		if (SoundManager.Instance.IsAudioPlaying (SoundManager.SoundChannel.ButtonClick) == true) 
 		{
 			SoundManager.Instance.StopAudio (SoundManager.SoundChannel.ButtonClick);
 		}

@@ -38,11 +38,12 @@ public class MonsterManager
 			}
 			this.CommitActiveMonsters();
 		} else {
-			// Expects three saved active ids that all match monsters in the list.
+			// Expects three saved active ids; an empty slot's id matches no monster and stays empty.
 			string[] activeMonIds = PlayerPrefsManager.GetActiveMonsterIds();
 			for (int i = 0; i < MonsterManager.ACTIVE_MONSTER_COUNT; i++) {
 				Monster monster = monsterList.Find (x => x.MonsterId == activeMonIds [i]);
-				monster.InitMon(true);
+				if (monster != null)
+					monster.InitMon(true);
 				activeMonsters[i] = monster;
 			}
 		}
@@ -158,7 +159,8 @@ public class MonsterManager
 	{
 		foreach(var monster in this.activeMonsters)
 		{
-			monster.UpdateCurrentStats();
+			if (monster != null)
+				monster.UpdateCurrentStats();
 		}
 	}
 

@@ -38,10 +38,14 @@ public class PrefabPool
 
     public void ReleasePrefab(GameObject prefab)
     {
-        // Once the cap is reached, a released object is not kept by the pool.
+        // Once the cap is reached, a released object is not kept by the pool but destroyed.
         if(maxPoolSize == 0 || pool.Count < maxPoolSize)
         {
             AddToPool(prefab);
+        }
+        else
+        {
+            GameObject.Destroy(prefab);
         }
     }
 

@@ -6,8 +6,8 @@ public class ProfanityFilter : MonoBehaviour
 {
     /// <summary>
     /// A match on any listed entry as a substring counts, so a longer word that contains an entry
-    /// also matches. Contains is ordinal and case-sensitive, so only lowercase input matches these
-    /// entries. A null checkStr throws.
+    /// also matches. The input is lowercased first, so any case matches these lowercase entries. A
+    /// null checkStr throws.
     /// </summary>
     public bool containsBadWord(string checkStr)
     {
@@ -17,7 +17,7 @@ public class ProfanityFilter : MonoBehaviour
 
         foreach (string word in ls_profanity)
         {
-            if (checkStr.Contains(word))
+            if (checkStr.ToLowerInvariant().Contains(word))
             {
                 bContainsBadWord = true;
                 Debug.Log("Bad word present! " + bContainsBadWord);

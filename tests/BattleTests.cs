@@ -370,5 +370,14 @@ public class BattleTests
 		floating.ShowText("7", Vector2.zero, Color.white);
 		Assert.Same(text, floating.GetComponentInChildren<Text>());
 		Assert.Equal("7", text.text);
+
+		// A capped pool that is full destroys what is released to it.
+		var pool = new PrefabPool("Pool", text.gameObject, 0, 1);
+		GameObject kept = pool.GetPrefab(), extra = pool.GetPrefab();
+		pool.ReleasePrefab(kept);
+		pool.ReleasePrefab(extra);
+		EngineHost.Step(0f);
+		Assert.False(kept.activeSelf);
+		Assert.True(extra == null);
 	}
 }

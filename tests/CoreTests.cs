@@ -227,6 +227,12 @@ public class CoreTests
 		Assert.DoesNotContain(added, Manager.GetMonsterList());
 		Assert.Equal("", PlayerPrefsManager.GetActiveMonsterIds()[1]);
 		Assert.False(PlayerPrefs.HasKey("Monster_" + added.MonsterId));
+
+		// The empty slot is skipped when stats are refreshed and stays empty after a restart.
+		Manager.InvalidateActiveMonsters();
+		Manager.MonsterManagerRefresh();
+		Assert.Null(Party(1));
+		Assert.Equal("mi00001", Party(2).MonsterId);
 	}
 
 	[Fact]
@@ -250,6 +256,10 @@ public class CoreTests
 		confirm.Press();
 		Assert.True(error.activeSelf);
 		Assert.Equal("Please input 3 to 15 alphanumeric characters.", error.GetComponent<Text>().text);
+
+		name.text = "BadAss";
+		confirm.Press();
+		Assert.Equal("Your name is not appropriate. Please try again.", error.GetComponent<Text>().text);
 
 		name.text = "badass";
 		confirm.Press();
