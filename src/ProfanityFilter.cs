@@ -14,10 +14,11 @@ public class ProfanityFilter : MonoBehaviour
         bool bContainsBadWord = false;
         // The list is rebuilt on every call.
         List<string> ls_profanity = profanityList();
+        string lowerCheckStr = checkStr.ToLowerInvariant();
 
         foreach (string word in ls_profanity)
         {
-            if (checkStr.ToLowerInvariant().Contains(word))
+            if (lowerCheckStr.Contains(word))
             {
                 bContainsBadWord = true;
                 Debug.Log("Bad word present! " + bContainsBadWord);
