@@ -47,7 +47,7 @@ public class MonsterContainer : MonoBehaviour, IDragHandler, IEndDragHandler, IB
             this.myMonster.GetComponent<Image>().SetNativeSize();
     }
 
-    public Monster GetMonsterType()
+    public Monster GetMonster()
     {
         return this.monster;
     }

@@ -115,7 +115,7 @@ public class MonsterInventoryManager : MonoBehaviour
         Monster[] party = MonsterManager.Instance.GetActiveMonsters();
         foreach (MonsterContainer container in containers)
         {
-            if (System.Array.IndexOf(party, container.GetMonsterType()) >= 0)
+            if (System.Array.IndexOf(party, container.GetMonster()) >= 0)
             {
                 container.JoinParty();
             }

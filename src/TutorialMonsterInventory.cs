@@ -81,7 +81,7 @@ public class TutorialMonsterInventory : MonoBehaviour
 		// Advances as soon as active slot 0 holds the monster from container 1, which is checked
 		// every frame while in PartyTutorial.
 		if (MonsterManager.Instance.GetActiveMonsters () [0] == 
-			monsterInventoryManager.GetContainerByNumber (1).GetComponent<MonsterContainer> ().GetMonsterType ()) {
+			monsterInventoryManager.GetContainerByNumber (1).GetComponent<MonsterContainer> ().GetMonster ()) {
 			NextProgress ();
 		}
 	}

@@ -192,14 +192,14 @@ public class ScreenTests
         Assert.False(masked(3));
 
         Drag(Entry(mgr, 3), new Vector2(0, -300), PositionOf("SecondMember"));
-        Assert.Same(Entry(mgr, 3).GetMonsterType(), party[1]);
+        Assert.Same(Entry(mgr, 3).GetMonster(), party[1]);
         Assert.True(masked(3));
         Assert.False(masked(1));
 
         // A party member dropped on another slot swaps places with the monster there.
         Monster first = party[0], third = party[2];
         Drag(Entry(mgr, 0), new Vector2(0, -300), PositionOf("ThirdMember"));
-        Assert.Equal(new[] { third, Entry(mgr, 3).GetMonsterType(), first }, party);
+        Assert.Equal(new[] { third, Entry(mgr, 3).GetMonster(), first }, party);
         Assert.True(first.IsActive && third.IsActive);
 
         Assert.False(mgr.GetIsShowInfo());
@@ -207,7 +207,7 @@ public class ScreenTests
         Assert.True(mgr.GetIsShowInfo() && mgr.goInfo.activeSelf);
         // Holding no artifact, equip changes nothing.
         mgr.ButtonClick_Equip();
-        Assert.Null(Entry(mgr, 2).GetMonsterType().ArtifactEquipped);
+        Assert.Null(Entry(mgr, 2).GetMonster().ArtifactEquipped);
         mgr.ButtonClick_CloseInfo();
         Assert.False(mgr.GetIsShowInfo());
     }
@@ -246,7 +246,7 @@ public class ScreenTests
         At(TutorialState.EquipTutorial3);
         t.goEquipTutorial3.GetComponent<Button>().Press();
         At(TutorialState.EquipTutorial4);
-        Monster mon = Entry(mgr, 1).GetMonsterType();
+        Monster mon = Entry(mgr, 1).GetMonster();
         Assert.Same(t.tutorialItem, mon.ArtifactEquipped);
         Assert.True(mon.BonusHp > 0);
         Assert.Contains("HP " + (mon.Hp + mon.BonusHp) + "\n", mgr.txtInfo.text);
