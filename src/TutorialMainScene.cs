@@ -85,11 +85,11 @@ public class TutorialMainScene : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Any unfinished progress below 6 is moved up to 6 on entering this scene, so the steps
-        // handled here start at 6 in TutorialState.
-        if (TutorialManager.TutorialProgress != -1 && TutorialManager.TutorialProgress < 6)
+        // Any unfinished progress below WELCOM is moved up to WELCOM on entering this scene, so the
+        // steps handled here start at WELCOM in TutorialState.
+        if (TutorialManager.TutorialProgress != -1 && TutorialManager.TutorialProgress < (int)TutorialState.WELCOM)
         {
-            TutorialManager.TutorialProgress = 6;
+            TutorialManager.TutorialProgress = (int)TutorialState.WELCOM;
         }
         LoadSceneSounds();
         mainMonScene = GetComponent<MainMonScene>();
