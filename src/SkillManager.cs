@@ -15,7 +15,6 @@ public static class SkillManager {
 	public static Skill GetSkill(string skillId)
 	{
 		// Returns null when no skill has this id.
-		Skill skill = skillList.FirstOrDefault(x => x.skillId == skillId);
-		return skill;
+		return skillList.FirstOrDefault(x => x.skillId == skillId);
 	}
 }

@@ -508,7 +508,6 @@ public class TutorialMainScene : MonoBehaviour
     {
         HideAll();
         Vector2 anchorPos;
-        anchorPos = new Vector2();
         // Points the arrow at the favourite element's slot, one of four x positions in a row at y
         // 138. Unknown elements use the Fire position.
         switch (TutorialManager.favouriteElement)
