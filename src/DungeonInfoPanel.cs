@@ -63,7 +63,7 @@ public class DungeonInfoPanel : MonoBehaviour
 		// node. A count of 0 creates nothing.
 		while (nodeCount > 0) 
 		{
-			GameObject nodeObj = (GameObject)Instantiate (node);
+			GameObject nodeObj = Instantiate (node);
 			nodeObj.transform.SetParent (nodeParent, false);
 			nodeList.Add (nodeObj.GetComponent<Toggle> ());
 
@@ -71,7 +71,7 @@ public class DungeonInfoPanel : MonoBehaviour
 
 			if (nodeCount > 0) 
 			{
-				nodeObj  = (GameObject)Instantiate (arrow);
+				nodeObj  = Instantiate (arrow);
 				nodeObj.transform.SetParent (nodeParent, false);
 			}
 		}

@@ -326,7 +326,7 @@ public class TutorialBattle : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             var battleMon = myMonsters[i];
-            var go = Instantiate(battleMon.gameObject) as GameObject;
+            var go = Instantiate(battleMon.gameObject);
             var comp = go.GetComponent<BattleMonster>();
             // The copy is set up again from the original's stats, then given its current HP, so
             // the slot shows the health the monster really has now.
