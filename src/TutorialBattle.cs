@@ -139,7 +139,7 @@ public class TutorialBattle : MonoBehaviour
                 deathCount++;
         }
 
-        if (deathCount >= 3)
+        if (deathCount >= MonsterManager.ACTIVE_MONSTER_COUNT)
         {
             NextProgress();
         }
@@ -323,7 +323,7 @@ public class TutorialBattle : MonoBehaviour
         // entries in both arrays and in battleSlots.
         Monster[] activeMonsters = MonsterManager.Instance.GetActiveMonsters();
         BattleMonster[] myMonsters = battleScene.GetMyMonsters();
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < MonsterManager.ACTIVE_MONSTER_COUNT; i++)
         {
             var battleMon = myMonsters[i];
             var go = Instantiate(battleMon.gameObject);
