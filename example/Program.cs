@@ -44,7 +44,7 @@ public class Program
         };
         EngineHost.LoadScene("MainMonScene");
         EngineHost.Step(EngineHost.FrameTime);
-        output.WriteLine("scene " + Application.loadedLevelName + ", tutorial step " + Step());
+        output.WriteLine(Header());
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ public class Program
             {
                 // A loaded scene's scripts start before its first frame is shown.
                 EngineHost.Step(EngineHost.FrameTime);
-                output.WriteLine("scene " + Application.loadedLevelName + ", tutorial step " + Step());
+                output.WriteLine(Header());
             }
         }
         catch (Exception e)
@@ -115,6 +115,11 @@ public class Program
     public void Quit()
     {
         PlayerPrefsManager.SaveModifiedData(() => output.WriteLine("saved"), true);
+    }
+
+    private static string Header()
+    {
+        return "scene " + Application.loadedLevelName + ", tutorial step " + Step();
     }
 
     private static string Step()
@@ -219,7 +224,7 @@ public class Program
     private static string Show()
     {
         StringWriter tree = new StringWriter();
-        tree.Write("scene " + Application.loadedLevelName + ", tutorial step " + Step());
+        tree.Write(Header());
         foreach (Transform root in Roots().Where(t => t.gameObject.activeSelf))
             Show(root, 1, tree);
         return tree.ToString();
