@@ -19,6 +19,8 @@ public static class PlayerPrefsManager
 	private const string ITEM_LIST = "ItemList";
 	private const string USER_DATA = "UserData";
 	private const char SEPARATOR = ',';
+	// Round-trip format, as the monster records use.
+	private const string TIME_FORMAT = "O";
 
 	// Each call uses up a number, starting at 1.
 	public static int GetNextMonNum()
@@ -82,7 +84,7 @@ public static class PlayerPrefsManager
 	{
 		if (!PlayerPrefs.HasKey(FIRST_PLAY_TIME))
 		{
-			PlayerPrefs.SetString(FIRST_PLAY_TIME, ServerTimeCache.UtcNow.ToString("O"));
+			PlayerPrefs.SetString(FIRST_PLAY_TIME, ServerTimeCache.UtcNow.ToString(TIME_FORMAT));
 		}
 		return GetTime(FIRST_PLAY_TIME);
 	}
@@ -95,7 +97,7 @@ public static class PlayerPrefsManager
 
 	private static DateTime GetTime(string key)
 	{
-		return DateTime.ParseExact(PlayerPrefs.GetString(key), "O", CultureInfo.InvariantCulture).ToUniversalTime();
+		return DateTime.ParseExact(PlayerPrefs.GetString(key), TIME_FORMAT, CultureInfo.InvariantCulture).ToUniversalTime();
 	}
 
 	// Items as "id:count" pairs.
@@ -162,7 +164,7 @@ public static class PlayerPrefsManager
 		SetUserData(UserData.Instance);
 		MonsterManager.Instance.GetMonsterList().ForEach(MonsterManager.Instance.CommitMonster);
 		SetTutorialProgress(TutorialManager.TutorialProgress);
-		PlayerPrefs.SetString(LAST_SAVE_TIME, ServerTimeCache.UtcNow.ToString("O"));
+		PlayerPrefs.SetString(LAST_SAVE_TIME, ServerTimeCache.UtcNow.ToString(TIME_FORMAT));
 		PlayerPrefs.Save();
 		if (callback != null)
 		{
